@@ -229,9 +229,10 @@ namespace VelvaVel
                     {
                         // A trailing backslash is ensured so the stored name is relative without a
                         // leading separator, e.g. "C:\App" and "C:\App\bin\a.dll" give
-                        // "bin\a.dll".
+                        // "bin\a.dll". Other separators (Mono: "/") become backslashes first.
+                        directory = directory.Replace(Path.DirectorySeparatorChar, '\\');
                         if (!directory.EndsWith(@"\")) directory += @"\";
-                        string fileName = fileInfo.FullName.Replace(directory, "");
+                        string fileName = fileInfo.FullName.Replace(Path.DirectorySeparatorChar, '\\').Replace(directory, "");
                         string version = null;
                         // Only .exe and .dll files get a version; it may still be null when the
                         // file has no version resource.
