@@ -42,6 +42,14 @@ public class KST3Tests : IDisposable
         return (T)form.Controls[name];
     }
 
+    // Zeigt frm_splash nicht modal, damit sein Load läuft.
+    private static frm_splash Geladen()
+    {
+        frm_splash splash = new frm_splash();
+        splash.Show();
+        return splash;
+    }
+
     /// <summary>
     /// Startet frm_main wie Main und meldet, ob dabei frm_splash gezeigt wurde.
     /// </summary>
@@ -79,9 +87,8 @@ public class KST3Tests : IDisposable
     public void Hinweis_bietet_nur_die_Sprachen_der_vorhandenen_Dateien_an()
     {
         Sprachen("sp19_da", "sp11_nl", "sp02_uk");
-        using (frm_splash splash = new frm_splash())
+        using (frm_splash splash = Geladen())
         {
-            splash.Show();
             ComboBox combo = Control<ComboBox>(splash, "comboBox1");
             Assert.Equal(new object[] { "uk", "nl", "da" }, combo.Items.Cast<object>());
         }
@@ -94,9 +101,8 @@ public class KST3Tests : IDisposable
 
         // 8 Zeilen: Sprache aus Zeile 2, Häkchen aus Zeile 3, Einheiten aus Zeile 8
         Ini("01", "11", "00", "a", "b", "c", "1", "3");
-        using (frm_splash splash = new frm_splash())
+        using (frm_splash splash = Geladen())
         {
-            splash.Show();
             Assert.Equal("nl", Control<ComboBox>(splash, "comboBox1").SelectedItem);
             Assert.False(Control<CheckBox>(splash, "checkBox1").Checked);
             Assert.Equal(11, frm_main.sprache);
@@ -106,9 +112,8 @@ public class KST3Tests : IDisposable
         // 6 Zeilen: die Zeilen 7 und 8 werden "1"
         Ini("01", "11", "01", "a", "b", "c");
         frm_main.dim_E = 4;
-        using (frm_splash splash = new frm_splash())
+        using (frm_splash splash = Geladen())
         {
-            splash.Show();
             Assert.Equal(1, frm_main.dim_E);
         }
 
@@ -116,9 +121,8 @@ public class KST3Tests : IDisposable
         File.Delete(Path.Combine(dir, "kst3.ini"));
         frm_main.sprache = 11;
         frm_main.dim_E = 4;
-        using (frm_splash splash = new frm_splash())
+        using (frm_splash splash = Geladen())
         {
-            splash.Show();
             Assert.Equal("de", Control<ComboBox>(splash, "comboBox1").SelectedItem);
             Assert.True(Control<CheckBox>(splash, "checkBox1").Checked);
             Assert.Equal(1, frm_main.sprache);
@@ -130,9 +134,8 @@ public class KST3Tests : IDisposable
     public void Hinweis_zeigt_den_Text_der_gewaehlten_Sprache()
     {
         Sprachen("sp01_de", "sp02_uk", "sp17_be");
-        using (frm_splash splash = new frm_splash())
+        using (frm_splash splash = Geladen())
         {
-            splash.Show();
             ComboBox combo = Control<ComboBox>(splash, "comboBox1");
             Label hinweis = Control<Label>(splash, "Hinweis");
             CheckBox check = Control<CheckBox>(splash, "checkBox1");
@@ -154,9 +157,8 @@ public class KST3Tests : IDisposable
     {
         Sprachen("sp01_de", "sp03_fr");
         Ini("x", "01", "01", "a", "b", "c", "7", "2");
-        using (frm_splash splash = new frm_splash())
+        using (frm_splash splash = Geladen())
         {
-            splash.Show();
             Control<ComboBox>(splash, "comboBox1").SelectedItem = "fr";
             Control<CheckBox>(splash, "checkBox1").Checked = false;
             Control<Button>(splash, "button1").PerformClick();
