@@ -173,7 +173,7 @@ public class ZeichnungenTests : IDisposable
     }
 
     [Fact]
-    public void cl_dxf_out_leert_die_Tabellen_und_schluckt_Schreibfehler()
+    public void cl_dxf_out_leert_die_Tabellen_und_meldet_Schreibfehler()
     {
         cl_dxf_out.zei_data[5, 0] = 1;
         cl_dxf_out.zei_txt[5] = "x";
@@ -185,7 +185,7 @@ public class ZeichnungenTests : IDisposable
         Assert.All(cl_dxf_out.zei_txt, txt => Assert.Equal("", txt));
         Assert.All(cl_dxf_out.legende, txt => Assert.Equal("", txt));
 
-        dxf.write_dxf(Path.Combine(dir, "fehlt", "zeichnung.dxf"), 1.0);
+        Assert.Throws<DirectoryNotFoundException>(() => dxf.write_dxf(Path.Combine(dir, "fehlt", "zeichnung.dxf"), 1.0));
         Assert.False(Directory.Exists(Path.Combine(dir, "fehlt")));
     }
 }

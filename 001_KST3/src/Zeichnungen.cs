@@ -110,16 +110,16 @@ public class cl_draw
                         break;
 
                     case 4:
-                        pen.Brush = new System.Drawing.Drawing2D.HatchBrush(System.Drawing.Drawing2D.HatchStyle.BackwardDiagonal, Color.LightGray, Color.White);
-                        g.FillRectangle(pen.Brush, p, q, r, s);
+                        using (System.Drawing.Brush hatch = new System.Drawing.Drawing2D.HatchBrush(System.Drawing.Drawing2D.HatchStyle.BackwardDiagonal, Color.LightGray, Color.White))
+                            g.FillRectangle(hatch, p, q, r, s);
                         break;
                     case 5:
-                        pen.Brush = new System.Drawing.Drawing2D.HatchBrush(System.Drawing.Drawing2D.HatchStyle.BackwardDiagonal, Color.LightGray, Color.White);
-                        g.FillEllipse(pen.Brush, p, q, r, s);
+                        using (System.Drawing.Brush hatch = new System.Drawing.Drawing2D.HatchBrush(System.Drawing.Drawing2D.HatchStyle.BackwardDiagonal, Color.LightGray, Color.White))
+                            g.FillEllipse(hatch, p, q, r, s);
                         break;
                     case 6:
-                        pen.Brush = new System.Drawing.Drawing2D.HatchBrush(System.Drawing.Drawing2D.HatchStyle.BackwardDiagonal, Color.LightGray, Color.White);
-                        g.FillPie(pen.Brush, p, q, r, s, t, u);
+                        using (System.Drawing.Brush hatch = new System.Drawing.Drawing2D.HatchBrush(System.Drawing.Drawing2D.HatchStyle.BackwardDiagonal, Color.LightGray, Color.White))
+                            g.FillPie(hatch, p, q, r, s, t, u);
                         break;
 
                     case 7:
@@ -143,7 +143,9 @@ public class cl_draw
                         if (u <= 0)
                             g.DrawString(draw_txt[i], ArialFont, Brushes.Black, p, q);
                         else
-                            g.DrawString(draw_txt[i], ArialFont, Brushes.Black, p, q, new StringFormat(StringFormatFlags.DirectionVertical));
+                            using (StringFormat format = new StringFormat(StringFormatFlags.DirectionVertical))
+                                g.DrawString(draw_txt[i], ArialFont, Brushes.Black, p, q, format);
+                        ArialFont.Dispose();
                         break;
 
                     case 12:
@@ -165,6 +167,8 @@ public class cl_draw
                         System.Drawing.Brush Brush1 = new System.Drawing.Drawing2D.HatchBrush(System.Drawing.Drawing2D.HatchStyle.LightVertical, Color.Black, Color.LightGray);
                         g.FillPolygon(Brush1, points);
                         g.DrawPolygon(pen1, points);
+                        pen1.Dispose();
+                        Brush1.Dispose();
                         break;
 
                     case 13:
@@ -201,8 +205,11 @@ public class cl_draw
 
                         g.FillPolygon(Brush1, points);
                         g.DrawPolygon(pen1, points);
+                        pen1.Dispose();
+                        Brush1.Dispose();
                         break;
                 }
+                pen.Dispose();
             }
         }
     }
@@ -637,15 +644,17 @@ public class cl_dxf_out
 
     /// <summary>
     /// Screen units are divided by fak, and y is negated to turn the downward screen axis into the
-    /// upward DXF axis. Any I/O error is swallowed, and the file may then be left partly written.
+    /// upward DXF axis. An error while writing closes the file, which may then be left partly
+    /// written, and is passed on to the caller.
     /// </summary>
     public void write_dxf(string fileName, double fak)
     {
         int i = 0;
+        StreamWriter file = null;
 
         try
         {
-            StreamWriter file = new StreamWriter(fileName);
+            file = new StreamWriter(fileName);
 
             start_dxf(file);
 
@@ -722,6 +731,8 @@ public class cl_dxf_out
         }
         catch
         {
+            if (file != null) file.Close();
+            throw;
         }
 
     }

@@ -16,7 +16,7 @@ namespace VelvaVel
         public Stream getFile(string resourceName, string Path)
         {
             object fileObject = VelvaVel.Properties.Resources.ResourceManager.GetObject(resourceName);
-            byte[] file = (byte[])fileObject;
+            byte[] file = fileObject as byte[];
 
             FileStream filestream = new FileStream(Path, FileMode.Create, FileAccess.ReadWrite);
             if (file != null) filestream.Write(file, 0, file.Length);
