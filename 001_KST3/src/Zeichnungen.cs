@@ -221,13 +221,13 @@ public class cl_draw
     public static int grenzen(int was)
     {
         int xmin = 0;
-        int xmax = 50000;
+        int xmin_ges = 50000;
         int x1max = 0;
-        int x2min = -50000;
+        int xmax_ges = -50000;
         int ymin = 0;
-        int ymax = 50000;
+        int ymin_ges = 50000;
         int y1max = 0;
-        int y2min = -50000;
+        int ymax_ges = -50000;
 
         for (int i = 0; i < 750; i++)
         {
@@ -282,25 +282,25 @@ public class cl_draw
                         y1max = Math.Max(draw_data[i, 7], y1max);
                         break;
                 }
-                // xmax and ymax really hold running minima, and x2min and y2min hold running
+                // xmin_ges and ymin_ges hold the running minima, xmax_ges and ymax_ges the running
                 // maxima. They start at 50000 and -50000, so row bounds beyond those limits are
                 // clamped.
-                xmax = Math.Min(xmax, xmin);
-                x2min = Math.Max(x2min, x1max);
-                ymax = Math.Min(ymax, ymin);
-                y2min = Math.Max(y2min, y1max);
+                xmin_ges = Math.Min(xmin_ges, xmin);
+                xmax_ges = Math.Max(xmax_ges, x1max);
+                ymin_ges = Math.Min(ymin_ges, ymin);
+                ymax_ges = Math.Max(ymax_ges, y1max);
             }
         }
         switch (was)
         {
             case 1:
-                return xmax;
+                return xmin_ges;
             case 2:
-                return x2min;
+                return xmax_ges;
             case 3:
-                return ymax;
+                return ymin_ges;
             case 4:
-                return y2min;
+                return ymax_ges;
         }
         return 0;
     }
