@@ -339,11 +339,7 @@ public class cl_dxf_out
     /// </summary>
     private string out_fl(double zahl)
     {
-        string txt;
-
-        txt = zahl.ToString();
-        txt = txt.Replace(",", ".");
-        return txt;
+        return zahl.ToString().Replace(",", ".");
     }
 
     private void start_dxf(StreamWriter file)
