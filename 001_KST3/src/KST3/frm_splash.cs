@@ -70,8 +70,6 @@ namespace KST3
 		private string haftung =  " -/- ";
 		private string checktext = " ";
 
-        private string appPath = "\\";
-
 		#endregion
 		
 
@@ -472,7 +470,7 @@ namespace KST3
 			private void act()
 			{
 			// Setting SelectedItem re-enters comboBox1_SelectedIndexChanged, which can rewrite l2
-			// before line 433 reads it. Setting the item it already holds raises no event.
+			// before Convert.ToInt16 below reads it. Setting the item it already holds raises no event.
 			if (l2 == "01")
 			{if (comboBox1.Items.Contains("de") == true) comboBox1.SelectedItem = "de";}
 			if (l2 == "02")
