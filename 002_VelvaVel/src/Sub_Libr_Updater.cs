@@ -30,7 +30,6 @@ namespace VelvaVel
                 System.IO.Directory.CreateDirectory(AbsoluteFilePath);
             }
             Uri uri = new Uri(url);
-            bool isFile = uri.IsFile;
             // Not to use cache.
             wc.CachePolicy = new RequestCachePolicy(RequestCacheLevel.NoCacheNoStore);
             if (asynchr)
