@@ -148,15 +148,15 @@ namespace VelvaVel
         public static List<DateiInfo> GibLoeschFiles(List<DateiInfo> VersNetList, List<DateiInfo> VersLocList, List<DateiInfo> LocDirList)
         {
             //welche sind noch nicht auf dem Server vorhanden
-            List<DateiInfo> test0 = GibNichtVorhandene(VersLocList, VersNetList);
+            List<DateiInfo> nichtAufServer = GibNichtVorhandene(VersLocList, VersNetList);
             // welche sind noch nicht auf dem Server vorhanden und existieren im LocDirList = loeschList
-            List<DateiInfo> test1 = GibGemeinsame(LocDirList, test0);
+            List<DateiInfo> loeschList = GibGemeinsame(LocDirList, nichtAufServer);
             // welche sind noch nicht auf dem Server vorhanden und existieren im LocDirList = loeschList welche sind im loeschlist aber auch im vers 
-            List<DateiInfo> test2 = GibNeuereFiles(test1, test0);
+            List<DateiInfo> lokalNeuere = GibNeuereFiles(loeschList, nichtAufServer);
             // welche sind noch nicht auf dem Server vorhanden und existieren im LocDirList = loeschList  welche sind im loeschlist aber nicht im vers
-            List<DateiInfo> test3 = GibNichtVorhandene(test1, test2);
+            List<DateiInfo> loeschFiles = GibNichtVorhandene(loeschList, lokalNeuere);
 
-            return test3;
+            return loeschFiles;
         }
 
         //Aktuellen Link kriegen
@@ -185,14 +185,14 @@ namespace VelvaVel
             if (!applicationDir.EndsWith("\\"))
                 applicationDir += "\\";
 
-            string sZip = applicationDir + fileName;
+            string sPath = applicationDir + fileName;
 
             string basePath = Path.GetFullPath(applicationDir);
-            string fullPath = Path.GetFullPath(sZip);
+            string fullPath = Path.GetFullPath(sPath);
             if (!fullPath.StartsWith(basePath, StringComparison.OrdinalIgnoreCase))
                 throw new ArgumentException("The file name leads outside the application directory: " + fileName, "fileName");
 
-            return sZip;
+            return sPath;
         }
 
         public static string GibFullFilePath(string applicationDir, DateiInfo dateiInfo)
