@@ -15,7 +15,7 @@ namespace VelvaVel
     {
         private const string dcFileNameName = "FileName";
         private const string dcSizeName = "Size";
-        private const string dcDataTimeName = "DateTime";
+        private const string dcDateTimeName = "DateTime";
         private const string dcVersionName = "Version";
 
         /// <summary>
@@ -86,8 +86,8 @@ namespace VelvaVel
                     FileName = Convert.ToString(filesDR[dcFileNameName], ci);
                 if (filesDR[dcSizeName] is long )
                     FileSize = Convert.ToInt64(filesDR[dcSizeName], ci);
-                if (filesDR[dcDataTimeName] is DateTime )
-                    DatumUtc = Convert.ToDateTime(filesDR[dcDataTimeName],ci);
+                if (filesDR[dcDateTimeName] is DateTime )
+                    DatumUtc = Convert.ToDateTime(filesDR[dcDateTimeName],ci);
                 try
                 {
                     if (filesDR[dcVersionName] is string)
@@ -105,7 +105,7 @@ namespace VelvaVel
             // Column order must match the argument order of Rows.Add in GibTableFiles.
             DataTable filesTable = new DataTable(FilesTableName);
             filesTable.Columns.Add(new DataColumn(dcFileNameName, typeof(string)));
-            filesTable.Columns.Add(new DataColumn(dcDataTimeName, typeof(DateTime)));
+            filesTable.Columns.Add(new DataColumn(dcDateTimeName, typeof(DateTime)));
             filesTable.Columns.Add(new DataColumn(dcVersionName, typeof(string)));
             filesTable.Columns.Add(new DataColumn(dcSizeName, typeof(long)));
             return filesTable;
