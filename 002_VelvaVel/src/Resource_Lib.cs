@@ -26,12 +26,7 @@ namespace VelvaVel
 
         public string[] getNames()
         {
-            Type type = this.GetType();
-            Assembly asm;
-
-            asm = Assembly.GetAssembly(type);
-
-            return asm.GetManifestResourceNames();
+            return Assembly.GetAssembly(GetType()).GetManifestResourceNames();
         }
     }
 }
