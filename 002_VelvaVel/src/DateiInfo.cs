@@ -225,7 +225,7 @@ namespace VelvaVel
                 // list.
                 foreach (FileInfo fileInfo in fileInfos)
                     if ((fileInfo.Attributes & FileAttributes.Hidden) != FileAttributes.Hidden
-                        && String.Compare(fileInfo.Name, "Version.sbinfo", true) != 0)
+                        && String.Compare(fileInfo.Name, SM_Libr.LocVersInfoFileNam, true) != 0)
                     {
                         // A trailing backslash is ensured so the stored name is relative without a
                         // leading separator, e.g. "C:\App" and "C:\App\bin\a.dll" give
